@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace HutongGames.PlayMaker
+{
+	public class UpdateHelper
+	{
+		public static void SetDirty(Fsm fsm)
+		{
+		}
+	}
+}
