@@ -24,7 +24,7 @@ public class FlipCard : MonoBehaviour
         SetActiveFlipObjs();
     }
 
-    public IEnumerator TurnCard(float flipTime)
+    public IEnumerator TurnCard(float flipTime = 0.5f)
     {
         // A flip already running makes further calls exit at once.
         if (isFlipping) yield break;

@@ -50,7 +50,7 @@ public class GameTimer : MonoBehaviour {
 	}
 
 
-	public void HideGameTimer (float showAnimationTime) {
+	public void HideGameTimer (float showAnimationTime = 0f) {
 
 		DoCompletes();
 		gaugeBG.DOFade(0, showAnimationTime);

@@ -83,3 +83,16 @@ public class ConstData : ScriptableObject
     public bool gameReset;
 
 }
+
+public class GlobalValue : Singleton<GlobalValue>
+{
+    public static ConstData constData;
+    public static InGameType inGameType;
+    public static StageLevel currStageLevel;
+    public static int bookmarkQuizNum;
+
+    public void InitGlobalValues()
+    {
+        constData = Resources.Load<ConstData>("ConstData");
+    }
+}

@@ -46,5 +46,6 @@ public class MpGameAdButton : MonoBehaviour {
 
 
     public void OnPressedMpAdButton () {
+        StartCoroutine(NewCrossPromotion.NewCrossPromotionManager.Instance.ShowVideo());
     }
 }

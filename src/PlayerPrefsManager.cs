@@ -219,9 +219,9 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
     private UserInfo InitUserInfo()
     {
         UserInfo userInfo = new UserInfo(); 
-        // A new player starts with 10 stars at stage 1, level 1, with the bookmark tutorial
-        // pending.
-        userInfo.InitUserInfo(10, 0,  new StageLevel(0, 0), TutorialStep.BookmarkTutorial, 0);
+        // A new player starts with 10 stars at stage 1, level 1, at step None: the bookmark
+        // tutorial is still pending.
+        userInfo.InitUserInfo(10, 0,  new StageLevel(0, 0), TutorialStep.None, 0);
         return userInfo;
     }
 

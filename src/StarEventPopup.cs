@@ -58,6 +58,8 @@ public class StarEventPopup : PopupBase
 
     public void OnPressedWatchAdButton()
     {
+        AdManager.Instance.ShowRewardedVideo();
+        PopupManager.Instance.PopHidePopup();
     }
 
     public void OnPressedCloseButton()

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Singleton<T> : GarmeRen.Singleton<T> where T : MonoBehaviour
+{
+}
