@@ -52,11 +52,15 @@ public class CrossPromotionTests : IDisposable
         return root;
     }
 
-    // Runs a coroutine to its end at once, so that what it throws reaches the caller.
+    // Runs a coroutine to its end, a frame for each wait, so that what it throws reaches the caller.
     static void Drain(IEnumerator e)
     {
         while (e.MoveNext())
-            if (e.Current is IEnumerator inner) Drain(inner);
+            if (e.Current is IEnumerator inner)
+            {
+                Player.Frame();
+                Drain(inner);
+            }
     }
 
     static T In<T>(string name) where T : Component => Scene.Find(name).GetComponent<T>();

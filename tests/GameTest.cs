@@ -22,6 +22,26 @@ public abstract class GameTest : IDisposable
         Singleton<GlobalValue>.Instance.InitGlobalValues();
     }
 
+    /// <summary>
+    /// Builds the scene as Program does and lets Main and the title screen start.
+    /// </summary>
+    protected void StartGame()
+    {
+        Scene.Build();
+        Player.Run(1f);
+    }
+
+    /// <summary>
+    /// Taps the active object of that name (Scene.Find's rules), then lets the given time pass.
+    /// </summary>
+    protected void Tap(string name, float seconds = 0.5f)
+    {
+        var go = Scene.Find(name);
+        if (go == null) throw new InvalidOperationException("no active object " + name);
+        Player.Tap(go);
+        Player.Run(seconds);
+    }
+
     public void Dispose()
     {
         Player.Reset();

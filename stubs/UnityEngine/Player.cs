@@ -66,9 +66,10 @@ namespace UnityEngine.StandIn
             foreach (var h in Handlers<IPointerUpHandler>(target)) Engine.Run(h, () => h.OnPointerUp(data));
             for (Transform t = target.transform; t != null; t = t.parent)
             {
-                var s = t.GetComponents<Selectable>().FirstOrDefault(c => c is Button || c is Toggle);
-                if (s == null) continue;
-                if (s.isActiveAndEnabled && s.IsInteractable())
+                // As Unity's click, every Button and Toggle of the first object that has one.
+                var all = t.GetComponents<Selectable>().Where(c => c is Button || c is Toggle).ToArray();
+                if (all.Length == 0) continue;
+                foreach (var s in all.Where(c => c.isActiveAndEnabled && c.IsInteractable()))
                 {
                     if (s is Button b) Engine.Run(b, () => b.onClick.Invoke());
                     else if (s is Toggle toggle) Engine.Run(toggle, () => toggle.isOn = !toggle.isOn);
@@ -185,6 +186,7 @@ namespace UnityEngine
             catch (Exception ex) { Report(ex is TargetInvocationException t ? t.InnerException : ex, target, "callback"); }
         }
 
-        internal static void Report(Exception ex, object target, string where) => Console.Error.WriteLine($"{ex.GetType().Name} in {where} of {target}: {ex.Message}\n{ex.StackTrace}");
+        // Unity logs it unless the log is off.
+        internal static void Report(Exception ex, object target, string where) { if (Debug.unityLogger.logEnabled) Console.Error.WriteLine($"{ex.GetType().Name} in {where} of {target}: {ex.Message}\n{ex.StackTrace}"); }
     }
 }

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 namespace UnityEngine
 {
     // http(s)://HOST/PATH?QUERY reads the file PATH under PROMO_ROOT, whatever the host. The
-    // download is over at once: failed, with no bytes, without PROMO_ROOT or the file.
+    // download is over on the next frame: failed, with no bytes, without PROMO_ROOT or the file.
     public class WWW : CustomYieldInstruction
     {
         public WWW(string url)
@@ -17,8 +17,8 @@ namespace UnityEngine
             else error = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROMO_ROOT")) ? "Cannot resolve destination host" : "404 Not Found";
         }
 
-        public override bool keepWaiting => false;
-        public bool isDone => true;
+        readonly int frame = Engine.frame;
+        public override bool keepWaiting => Engine.frame == frame;
         public string error { get; }
         public byte[] bytes { get; } = Array.Empty<byte>();
         public int bytesDownloaded => bytes.Length;
