@@ -42,6 +42,8 @@ public abstract class GameTest : IDisposable
         Player.Run(seconds);
     }
 
+    protected static string TextOf(string name) => Scene.Find(name).GetComponent<UnityEngine.UI.Text>().text;
+
     public void Dispose()
     {
         Player.Reset();

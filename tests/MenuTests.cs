@@ -13,7 +13,6 @@ public class MenuTests : GameTest
     static List<string> Ads => AdManager.Instance.Requests;
     static SceneType Screen => GameSceneManager.Instance.GetCurrSceneType();
     static PopupType? Popup => PopupManager.Instance.popupStack.Count == 0 ? null : PopupManager.Instance.popupStack.Peek();
-    static string TextOf(string name) => Scene.Find(name).GetComponent<Text>().text;
     static AudioSource Bgm => Scene.Find("SoundManager/bgmSource").GetComponent<AudioSource>();
     static bool SoundOn => (bool)typeof(SoundManager).GetField("isSoundOn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SoundManager.Instance);
 
