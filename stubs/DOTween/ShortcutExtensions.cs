@@ -37,7 +37,8 @@ namespace DG.Tweening
                 return s + new Vector3(MathF.Cos(a), MathF.Sin(a), 0) * (strength * (fadeOut ? 1 - f : 1));
             });
 
-        public static int DOComplete(this Component target, bool withCallbacks = false) => DOTween.Each(target, tw => tw.Finish(withCallbacks));
+        // As in DOTween, completing runs OnComplete; withCallbacks is about a Sequence's inner callbacks.
+        public static int DOComplete(this Component target, bool withCallbacks = false) => DOTween.Each(target, tw => tw.Finish(true));
         public static int DOKill(this Component target, bool complete = false) => DOTween.Each(target, tw => tw.Kill(complete));
 
         internal static Tweener X(object target, DOGetter<Vector3> get, DOSetter<Vector3> set, float endValue, float duration) =>
