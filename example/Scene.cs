@@ -366,22 +366,14 @@ public static class Scene
             ((Button)Add(go, typeof(Button))).onClick.AddListener((UnityAction)m.CreateDelegate(typeof(UnityAction), owner));
     }
 
-    static T Get<T>(object o, string field) where T : class
+    static FieldInfo FieldOf(object o, string field)
     {
         for (var t = o.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, All);
-            if (f != null) return f.GetValue(o) as T;
-        }
+            if (t.GetField(field, All) is FieldInfo f) return f;
         return null;
     }
 
-    static void Set(object o, string field, object value)
-    {
-        for (var t = o.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, All);
-            if (f != null) { f.SetValue(o, value); return; }
-        }
-    }
+    static T Get<T>(object o, string field) where T : class => FieldOf(o, field)?.GetValue(o) as T;
+
+    static void Set(object o, string field, object value) => FieldOf(o, field).SetValue(o, value);
 }

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-public class CrossPromotionTests : IDisposable
+public class CrossPromotionTests : GameTest
 {
     static readonly string Bucket = Path.Combine(RepoRoot(), "stubs", "promo");
     const string Us = "example-promo-us/";
@@ -25,15 +25,16 @@ public class CrossPromotionTests : IDisposable
         return dir.FullName;
     }
 
-    public void Dispose() => Environment.SetEnvironmentVariable("PROMO_ROOT", null);
+    public override void Dispose()
+    {
+        Environment.SetEnvironmentVariable("PROMO_ROOT", null);
+        base.Dispose();
+    }
 
     void Start(string promoRoot)
     {
-        Player.Reset();
-        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Environment.SetEnvironmentVariable("PROMO_ROOT", promoRoot);
-        Scene.Build();
-        Player.Run(1f);
+        StartGame();
         manager = NewCrossPromotionManager.Instance;
     }
 
@@ -63,8 +64,6 @@ public class CrossPromotionTests : IDisposable
             }
     }
 
-    static T In<T>(string name) where T : Component => Scene.Find(name).GetComponent<T>();
-
     [Fact]
     public void StartShowsTheInterstitialWhoseTapOpensThePlatformLink()
     {
@@ -73,8 +72,8 @@ public class CrossPromotionTests : IDisposable
         var model = manager.CurInterModel;
 
         Assert.True(inter.gameObject.activeInHierarchy);
-        Assert.Same(model.content, In<Image>("_crossIntersitial/_contentImage").sprite);
-        Assert.Same(model.btn_play, In<Image>("_crossIntersitial/_playButtonImage").sprite);
+        Assert.Same(model.content, Find<Image>("_crossIntersitial/_contentImage").sprite);
+        Assert.Same(model.btn_play, Find<Image>("_crossIntersitial/_playButtonImage").sprite);
 
         Player.Tap(Scene.Find("_crossIntersitial/_contentImage"));
         Application.platform = RuntimePlatform.IPhonePlayer;
@@ -119,9 +118,7 @@ public class CrossPromotionTests : IDisposable
         Player.Run(1f);
         Player.Tap(Scene.Find("StageButton"));
         Player.Run(4f);
-        var answer = QuizDataManager.Instance.GetQuizByQuizNum(1).answer;
-        Player.Tap(Scene.Root.GetComponentsInChildren<AnswerButton>().Single(b => b.GetComponentInChildren<Text>().text == answer).gameObject);
-        Player.Run(8f);
+        Answer(true);
 
         Assert.Equal(1f, banner.GetComponent<CanvasGroup>().alpha);
         Assert.True(banner.GetComponentInChildren<VideoPlayer>().isPlaying);

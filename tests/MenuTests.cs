@@ -16,23 +16,6 @@ public class MenuTests : GameTest
     static AudioSource Bgm => Scene.Find("SoundManager/bgmSource").GetComponent<AudioSource>();
     static bool SoundOn => (bool)typeof(SoundManager).GetField("isSoundOn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SoundManager.Instance);
 
-    /// <summary>
-    /// Changes the saved data before the game starts.
-    /// </summary>
-    void Saved(Action<PlayerPrefsManager> change)
-    {
-        Prefs.InitPlayerPrefs();
-        change(Prefs);
-        Restart();
-    }
-
-    static void AnswerRight(int quizNum)
-    {
-        var answer = QuizDataManager.Instance.GetQuizByQuizNum(quizNum).answer;
-        Player.Tap(Scene.Root.GetComponentsInChildren<AnswerButton>().Single(b => b.GetComponentInChildren<Text>().text == answer).gameObject);
-        Player.Run(8f);
-    }
-
     void Escape(float seconds = 1f)
     {
         Player.PressKey(KeyCode.Escape);
@@ -51,7 +34,7 @@ public class MenuTests : GameTest
         StartGame();
         Tap("StartButton", 1f);
         Tap("StageButton", 4f);
-        AnswerRight(1);
+        Answer(true);
         Tap("bookmarkToggle");
         Assert.Equal(new List<int> { 4, 1 }, Prefs.GetBookmarkNumList());
 
@@ -66,7 +49,7 @@ public class MenuTests : GameTest
         Tap("QuizStartButton#2", 12f);
         Assert.Equal(SceneType.BookMarkInGameScene, Screen);
         Assert.DoesNotContain(Scene.Find("timerSlider").GetComponentsInChildren<Graphic>(), g => g.color.a > 0f);
-        AnswerRight(1);
+        Answer(true);
         Assert.True(Scene.Find("bookmarkBigToggle").GetComponent<Toggle>().isOn);
         Tap("bookmarkBigToggle");
         Assert.Equal(new List<int> { 4 }, Prefs.GetBookmarkNumList());
@@ -157,7 +140,7 @@ public class MenuTests : GameTest
         Tap("StageButton", 4f);
         Escape();
         Assert.Equal(SceneType.InGameScene, Screen);
-        AnswerRight(1);
+        Answer(true);
         Escape();
         Assert.Equal(SceneType.StageSelectScene, Screen);
         Escape();

@@ -16,36 +16,7 @@ public class PlayTests : GameTest
     static PlayerPrefsManager Prefs => PlayerPrefsManager.Instance;
     static QuizData Quiz => QuizDataManager.Instance.GetQuizByStageLevel(GlobalValue.currStageLevel);
 
-    static void Save(int stars, int gauge, StageLevel last)
-    {
-        var info = new UserInfo();
-        info.InitUserInfo(stars, gauge, last, TutorialStep.None, 0);
-        ES2.Save(info, "userInfo.txt");
-    }
-
-    static T Find<T>(string name) => Scene.Find(name).GetComponent<T>();
-
     static bool Shown<T>() where T : Component => Object.FindObjectOfType<T>() is T c && c.gameObject.activeInHierarchy;
-
-    // The shown choices, top to bottom and left to right: a text, or the name of the O/X image.
-    static List<(GameObject button, string label)> Choices() => Scene.Active().Where(t => t.name == "AnswerButton")
-        .OrderBy(t => -t.localPosition.y).ThenBy(t => t.localPosition.x)
-        .Select(t => (t.gameObject, t.GetComponentInChildren<Text>()?.text ?? t.Find("oxImage").GetComponent<Image>().sprite.name)).ToList();
-
-    static void WaitSolving()
-    {
-        for (int i = 0; i < 600 && InGameManager.Instance.gameState != GameState.Solving; i++) Player.Frame();
-        Assert.Equal(GameState.Solving, InGameManager.Instance.gameState);
-    }
-
-    // Waits for the choices, taps the right one or a wrong one, and lets the end effects run.
-    static void Answer(bool right, float seconds = 8f)
-    {
-        WaitSolving();
-        var quiz = Quiz;
-        Player.Tap(Choices().First(c => (c.label == quiz.answer) == right).button);
-        Player.Run(seconds);
-    }
 
     void Play(string stage)
     {
@@ -57,7 +28,7 @@ public class PlayTests : GameTest
     [Fact]
     public void StagePlayedFromStageSelect()
     {
-        Save(10, 8, new StageLevel(0, 0));
+        Saved(p => p.SetCurrRewardStarCnt(8));
         Random.InitState(3);
         Play("StageButton#1");
         Player.Run(1f);
@@ -136,7 +107,11 @@ public class PlayTests : GameTest
     [Fact]
     public void TooFewStarsOpenStarLack()
     {
-        Save(3, 0, new StageLevel(0, 1));
+        Saved(p =>
+        {
+            p.SetStar(3);
+            p.SetLastStageLevel(new StageLevel(0, 1));
+        });
         Play("StageButton#1");
         Answer(true);
         Tap("nextButton");

@@ -1,22 +1,13 @@
-using System.IO;
-using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-public class StartTests
+public class StartTests : GameTest
 {
     [Fact]
     public void TitleShowsTheSavedStars()
     {
-        Player.Reset();
-        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-        var saved = new UserInfo();
-        saved.InitUserInfo(23, 0, new StageLevel(0, 0), TutorialStep.None, 0);
-        ES2.Save(saved, "userInfo.txt");
-
-        Scene.Build();
-        Player.Run(1f);
+        Saved(p => p.SetStar(23));
+        StartGame();
 
         var title = Scene.Screens[SceneType.TitleScene];
         Assert.Equal(SceneType.TitleScene, GameSceneManager.Instance.GetCurrSceneType());

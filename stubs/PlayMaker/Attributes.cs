@@ -1,4 +1,4 @@
-// Stand-in for PlayMaker: the attributes that describe actions and their fields.
+// Stand-in for PlayMaker: the attributes that describe actions and their fields (the editor reads them; nothing does here).
 using System;
 
 namespace HutongGames.PlayMaker
@@ -9,33 +9,25 @@ namespace HutongGames.PlayMaker
 
     public class ActionCategoryAttribute : Attribute
     {
-        public ActionCategoryAttribute(string category) { Category = category; }
+        public ActionCategoryAttribute(string category) { }
 
-        public ActionCategoryAttribute(ActionCategory category) : this(category.ToString()) { }
-
-        public string Category { get; }
+        public ActionCategoryAttribute(ActionCategory category) { }
     }
 
     public class TooltipAttribute : Attribute
     {
-        public TooltipAttribute(string text) { Text = text; }
-
-        public string Text { get; }
+        public TooltipAttribute(string text) { }
     }
 
     public class RequiredFieldAttribute : Attribute { }
 
     public class UIHintAttribute : Attribute
     {
-        public UIHintAttribute(UIHint hint) { Hint = hint; }
-
-        public UIHint Hint { get; }
+        public UIHintAttribute(UIHint hint) { }
     }
 
     public class CheckForComponentAttribute : Attribute
     {
-        public CheckForComponentAttribute(Type type) { Type = type; }
-
-        public Type Type { get; }
+        public CheckForComponentAttribute(Type type) { }
     }
 }

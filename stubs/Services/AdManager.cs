@@ -9,9 +9,8 @@ public class AdManager : GarmeRen.Singleton<AdManager>
     public float adCoolTimeHour;
     public bool isInterOn;
     public List<string> Requests = new List<string>();
-    AdVideoInfo adVideoInfo;
 
-    public void InitAdManager(AdVideoInfo info) { adVideoInfo = info; }
+    public void InitAdManager(AdVideoInfo info) { }
 
     void Request(string call)
     {

@@ -6,15 +6,10 @@ using UnityEngine;
 public static class NorsaDex
 {
     public static List<string> Pending = new List<string>();
-    static string appId, appTitle;
-    static Color32 iconColor;
     static int[] intervalDays = new int[0];
 
     public static void InitNotification(string id, string title, Color32 color, int[] days)
     {
-        appId = id;
-        appTitle = title;
-        iconColor = color;
         intervalDays = days;
     }
 

@@ -152,22 +152,10 @@ namespace UnityEngine
         }
     }
 
+    // No animation is played here.
     public class Animator : Behaviour
     {
-        [NonSerialized] string state;
-
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
-    }
-
-    public struct AnimatorStateInfo
-    {
-        readonly string name;
-
-        internal AnimatorStateInfo(string name) { this.name = name; }
-
-        public bool IsName(string name) => this.name == name;
+        public void Play(string stateName, int layer, float normalizedTime) { }
     }
 
     public class Rigidbody : Component

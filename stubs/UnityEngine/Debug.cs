@@ -8,7 +8,6 @@ namespace UnityEngine
         public static Logger unityLogger { get; } = new Logger();
 
         public static void Log(object message) => Write(message);
-        public static void LogWarning(object message) => Write(message);
         public static void LogError(object message) => Write(message);
 
         static void Write(object message)

@@ -12,8 +12,6 @@ namespace UnityEngine.Events
     {
         // UnityAction / UnityAction<T0> delegates; Instantiate copies them and re-binds their targets.
         protected List<Delegate> listeners = new List<Delegate>();
-
-        public void RemoveAllListeners() { listeners.Clear(); }
     }
 
     // Invoke calls a snapshot: listeners added or removed meanwhile take effect from the next Invoke.
@@ -21,7 +19,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 
         public void Invoke()
         {
@@ -33,7 +30,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -4,8 +4,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float time => (float)Engine.now;
         public static float realtimeSinceStartup => (float)Engine.now;
     }
 }

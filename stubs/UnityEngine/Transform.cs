@@ -54,10 +54,7 @@ namespace UnityEngine
             return t;
         }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-        public int GetSiblingIndex() => up == null ? 0 : up.children.IndexOf(this);
 
         public void SetAsFirstSibling()
         {
@@ -76,7 +73,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Vector3 localScale { get => m_LocalScale; set => m_LocalScale = value; }
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value.Unit(); }
-        public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => m_LocalRotation = Quaternion.Euler(value); }
 
         public Vector3 position
         {
@@ -90,7 +86,6 @@ namespace UnityEngine
             set => localRotation = up == null ? value : Quaternion.Inverse(up.rotation) * value.Unit();
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         internal Vector3 WorldScale() => up == null ? m_LocalScale : Vector3.Scale(up.WorldScale(), m_LocalScale);
 
