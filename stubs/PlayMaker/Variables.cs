@@ -35,7 +35,7 @@ namespace HutongGames.PlayMaker
     {
         public OwnerDefaultOption OwnerOption { get; set; }
 
-        public FsmGameObject GameObject { get; set; } = new FsmGameObject();
+        public FsmGameObject GameObject { get; } = new FsmGameObject();
     }
 
     public static class FsmTime

@@ -88,9 +88,9 @@ namespace UnityEngine
         public int order { get; set; }
     }
 
-    public enum TextureFormat { DXT5 = 12 }
+    public enum TextureFormat { DXT5 }
 
-    public enum FilterMode { Point, Bilinear }
+    public enum FilterMode { Bilinear }
 
     public class Texture : Object
     {
@@ -148,7 +148,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
-            if (clip == null) Debug.LogError("PlayOneShot was called with a null AudioClip.");
+            if (clip == null) Debug.LogError("PlayOneShot: no clip given.");
         }
     }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Transform transform => go.transform;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
@@ -22,7 +21,7 @@ namespace UnityEngine
             if (destroyed) return;
             if (alone && this is Transform)
             {
-                Debug.LogError("Destroying the transform component is not permitted.");
+                Debug.LogError("A Transform goes only with its GameObject: destroy the object.");
                 return;
             }
             (this as MonoBehaviour)?.Shutdown();
@@ -85,7 +84,7 @@ namespace UnityEngine
         {
             if (gone || destroyed || !go.activeInHierarchy)
             {
-                Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
+                Debug.LogError($"No coroutine on {name}: the object is inactive.");
                 return null;
             }
             var c = new Coroutine(this, routine);
@@ -97,12 +96,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null && routine.owner == this) routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            for (int i = Engine.coroutines.Count - 1; i >= 0; i--)
-                if (Engine.coroutines[i].owner == this && Engine.coroutines[i].root == routine) Engine.coroutines[i].Stop();
         }
 
         public void StopAllCoroutines()

@@ -11,8 +11,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Component> comps = new List<Component>();
         [NonSerialized] Transform tr;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;

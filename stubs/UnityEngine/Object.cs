@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) =>
             ReferenceEquals(a, b) || (ReferenceEquals(a, null) ? !Alive(b) : ReferenceEquals(b, null) && !Alive(a));
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive(this);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
@@ -44,7 +43,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) { var l = Found(type, true); return l.Count > 0 ? l[0] : null; }
-        public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
 
         public static Object[] FindObjectsOfType(Type type)
         {

@@ -41,7 +41,7 @@ namespace UnityEngine.StandIn
                 Engine.invokes.Remove(i);
                 if (i.target.destroyed) continue;
                 var m = Engine.Method(i.target.GetType(), i.method, 0);
-                if (m == null) Debug.LogError($"Trying to Invoke method: {i.target.GetType().Name}.{i.method} couldn't be called.");
+                if (m == null) Debug.LogError($"Invoke: {i.target.GetType().Name} has no method {i.method}.");
                 else Engine.Run(i.target, m, null);
             }
             Input.down.Clear();
@@ -61,7 +61,7 @@ namespace UnityEngine.StandIn
             for (Transform t = target.transform; t != null; t = t.parent)
                 foreach (var g in t.GetComponents<CanvasGroup>())
                     if (g.enabled && !g.blocksRaycasts) return;
-            var data = new PointerEventData(null);
+            var data = new PointerEventData();
             foreach (var h in Handlers<IPointerDownHandler>(target)) Engine.Run(h, () => h.OnPointerDown(data));
             foreach (var h in Handlers<IPointerUpHandler>(target)) Engine.Run(h, () => h.OnPointerUp(data));
             for (Transform t = target.transform; t != null; t = t.parent)

@@ -12,7 +12,7 @@ namespace UnityEngine
         [NonSerialized] internal Transform up;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
-        public Transform parent { get => up; set => SetParent(value); }
+        public Transform parent => up;
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 

@@ -14,12 +14,10 @@ namespace UnityEngine
         {
             string file = BucketFile(url);
             if (file != null) bytes = File.ReadAllBytes(file);
-            else error = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PROMO_ROOT")) ? "Cannot resolve destination host" : "404 Not Found";
         }
 
         readonly int frame = Engine.frame;
         public override bool keepWaiting => Engine.frame == frame;
-        public string error { get; }
         public byte[] bytes { get; } = Array.Empty<byte>();
         public int bytesDownloaded => bytes.Length;
         public string text => Encoding.UTF8.GetString(bytes);
