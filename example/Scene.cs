@@ -46,6 +46,7 @@ public static class Scene
         ["RetryPopup.homeText"] = "HomeButton/homeText",
         ["RetryPopup.retryText"] = "RetryButton/retryText",
         ["StarLackPopup.multipleText"] = "AdButton/multipleText",
+        ["StarLackPopup.shopButtonText"] = "ShopButton/ShopText",
         ["StarEventPopup.watchText"] = "AdButton/watchText",
         ["StarEventPopup.closeButtonText"] = "CloseButton/closeButtonText",
         ["BookmarkToggle.toggle"] = ".", ["BookmarkBigToggle.toggle"] = ".",
@@ -78,7 +79,6 @@ public static class Scene
         (typeof(PopupManager), "dimmingPrefab", typeof(Dimming)),
         (typeof(BookmarkToggle), "bookmarkBG", typeof(Shadow)),
         (typeof(StarLackPopup), "Desc", typeof(Text)),
-        (typeof(StarLackPopup), "ShopButton/ShopText", typeof(Text)),
         (typeof(ComingSoonPopup), "Desc", typeof(Text)),
         (typeof(ComingSoonPopup), "CloseButton/CloseText", typeof(Text)),
         (typeof(ComingSoonPopup), "ReviewButton/ReviewText", typeof(Text)),
@@ -169,7 +169,6 @@ public static class Scene
             [SceneType.BookMarkScene] = Get<SceneBase>(gsm, "bookMarkScene"),
         };
         foreach (var screen in Screens.Values) Wire(screen.starArea.gameObject, gsm, "OnPressedCoinArea");
-        Screens[SceneType.BookMarkInGameScene] = Screens[SceneType.InGameScene];
 
         var igm = Screens[SceneType.InGameScene].GetComponent<InGameManager>();
         var logic = Get<PlayMakerFSM>(igm, "logicFSM");

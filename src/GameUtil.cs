@@ -40,7 +40,7 @@ public static class GameUtil
     }
 
     /// <summary>
-    /// Quiz numbers start at 1, e.g. with 5 levels per stage quiz 7 is stage 1, level 1.
+    /// Quiz numbers start at 1, e.g. with 5 levels per stage quiz 7 is stage 2, level 2.
     /// </summary>
     public static StageLevel GetStageLvelByQuizNum(int quizNum)
     {

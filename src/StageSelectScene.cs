@@ -68,7 +68,7 @@ public class StageSelectScene : SceneBase
         }
 
         /// <summary>
-        /// Plays the stage from its first level. Entering the saved last stage-level costs stars,
+        /// Plays the stage from its first level. Entering the saved last stage-level needs stars,
         /// so without enough of them the star lack popup opens instead.
         /// </summary>
         private void OnPressedStageButton()

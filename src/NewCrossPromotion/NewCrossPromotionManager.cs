@@ -7,6 +7,16 @@ using UnityEngine.Networking;
 
 namespace NewCrossPromotion
 {
+    public enum CrossPromoType
+    {
+        none,
+        inter,
+        banner,
+        banner_icon,
+        video,
+        banner_video
+    }
+
     /// <summary>
     /// Persistent singleton. It reads the promotion list, then downloads each enabled promotion
     /// type in turn, fills the Cur models and binds them to their views.
