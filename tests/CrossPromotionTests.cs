@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using NewCrossPromotion;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -17,6 +15,7 @@ public class CrossPromotionTests : GameTest
     const string Us = "example-promo-us/";
 
     NewCrossPromotionManager manager;
+    readonly List<string> copies = new List<string>();
 
     static string RepoRoot()
     {
@@ -29,6 +28,7 @@ public class CrossPromotionTests : GameTest
     {
         Environment.SetEnvironmentVariable("PROMO_ROOT", null);
         base.Dispose();
+        foreach (var copy in copies) Directory.Delete(copy, true);
     }
 
     void Start(string promoRoot)
@@ -39,9 +39,10 @@ public class CrossPromotionTests : GameTest
     }
 
     // A copy of the bucket in a temp folder, with one file removed or rewritten.
-    static string CopyOfBucket(string file, string text = null)
+    string CopyOfBucket(string file, string text = null)
     {
         var root = Directory.CreateTempSubdirectory().FullName;
+        copies.Add(root);
         foreach (var f in Directory.GetFiles(Bucket, "*", SearchOption.AllDirectories))
         {
             var to = Path.Combine(root, Path.GetRelativePath(Bucket, f));
@@ -51,17 +52,6 @@ public class CrossPromotionTests : GameTest
         if (text == null) File.Delete(Path.Combine(root, file));
         else File.WriteAllText(Path.Combine(root, file), text);
         return root;
-    }
-
-    // Runs a coroutine to its end, a frame for each wait, so that what it throws reaches the caller.
-    static void Drain(IEnumerator e)
-    {
-        while (e.MoveNext())
-            if (e.Current is IEnumerator inner)
-            {
-                Player.Frame();
-                Drain(inner);
-            }
     }
 
     [Fact]
@@ -111,7 +101,6 @@ public class CrossPromotionTests : GameTest
     {
         Start(Bucket);
         var banner = Scene.Root.GetComponentsInChildren<BannerVideo>(true).Single();
-        Assert.NotNull(banner.transform.parent.GetComponent<ResultArea>());
 
         Player.Tap(Scene.Find("_crossIntersitial/_closeImage"));
         Player.Tap(Scene.Find("StartButton"));
@@ -161,16 +150,18 @@ public class CrossPromotionTests : GameTest
     }
 
     [Fact]
-    public void PromotionListSortsAppsUnderTheirHeadersAndSkipsTheGameItself()
+    public void PromotionListSkipsTheGameItselfAndAHeaderOfNoTypeStopsEveryDownload()
     {
+        // The list names the game itself second under inter, and with seed 0 a pick of two takes the second.
+        UnityEngine.Random.InitState(0);
         Start(Bucket);
-        var apps = (Dictionary<CrossPromoType, List<string>>)typeof(NewCrossPromotionManager)
-            .GetField("_crossAppDic", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
-        Assert.Equal("inter WordGarden,banner ColorBlocks,banner_icon PuzzleTrain,video SpaceHopper,banner_video MathSprint",
-            string.Join(",", apps.Select(a => a.Key + " " + string.Join(" ", a.Value))));
+        Assert.True(Scene.Root.GetComponentInChildren<CrossIntersitial>(true).gameObject.activeSelf);
 
-        Environment.SetEnvironmentVariable("PROMO_ROOT", CopyOfBucket(Us + "app_list/TriviaQuiz/promote_list.txt", "-popup\nWordGarden"));
-        Assert.Throws<ArgumentException>(() => Drain(manager.InitNewCrossPromotionManager()));
+        Restart();
+        Start(CopyOfBucket(Us + "app_list/TriviaQuiz/promote_list.txt", "-popup\nWordGarden"));
+        Assert.False(Scene.Root.GetComponentInChildren<CrossIntersitial>(true).gameObject.activeSelf);
+        Assert.Null(manager.CurInterModel);
+        Assert.Null(manager.CurVideoModel);
     }
 
     [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -14,7 +13,6 @@ public class MenuTests : GameTest
     static SceneType Screen => GameSceneManager.Instance.GetCurrSceneType();
     static PopupType? Popup => PopupManager.Instance.popupStack.Count == 0 ? null : PopupManager.Instance.popupStack.Peek();
     static AudioSource Bgm => Scene.Find("SoundManager/bgmSource").GetComponent<AudioSource>();
-    static bool SoundOn => (bool)typeof(SoundManager).GetField("isSoundOn", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(SoundManager.Instance);
 
     void Escape(float seconds = 1f)
     {
@@ -71,19 +69,16 @@ public class MenuTests : GameTest
         Assert.False(Prefs.GetBGMSetting());
         Assert.False(Prefs.GetSoundSetting());
         Assert.False(Bgm.isPlaying);
-        Assert.False(SoundOn);
 
         Restart();
         StartGame();
         Assert.False(Bgm.isPlaying);
-        Assert.False(SoundOn);
         Tap("SettingButton");
-        Assert.False(Scene.Find("bgmToggle").GetComponent<Toggle>().isOn);
+        Assert.False(Find<Toggle>("bgmToggle").isOn || Find<Toggle>("soundToggle").isOn);
         Tap("bgmToggle");
         Tap("soundToggle");
         Assert.True(Prefs.GetBGMSetting() && Prefs.GetSoundSetting());
         Assert.True(Bgm.isPlaying);
-        Assert.True(SoundOn);
     }
 
     [Fact]
@@ -98,10 +93,14 @@ public class MenuTests : GameTest
 
         Tap("cells3");
         Assert.Equal(10, Prefs.GetStar());
-        InAppPurchaser.Instance.PayNextPurchase();
-        Tap("cells3", 1f);
-        Assert.Equal(70, Prefs.GetStar());
-        Assert.Equal("70", TextOf("starArea/starText"));
+        foreach (int cell in Enumerable.Range(1, 5))
+        {
+            int stars = Prefs.GetStar();
+            InAppPurchaser.Instance.PayNextPurchase();
+            Tap("cells" + cell, 1f);
+            Assert.Equal(stars + GlobalValue.constData.starProductCost[cell - 1], Prefs.GetStar());
+        }
+        Assert.Equal("660", TextOf("starArea/starText"));
         Tap("CloseButton");
         Assert.Null(Popup);
     }

@@ -81,31 +81,39 @@ public class PlayTests : GameTest
         Assert.Equal(0, Prefs.GetStar());
         Assert.True(Shown<RetryPopup>());
 
+        Tap("RetryButton");
+        Assert.True(Shown<StarLackPopup>());
+        Tap("StarLackPopup(Clone)/CloseButton");
         Tap("HomeButton", 1f);
         Assert.Equal(SceneType.StageSelectScene, GameSceneManager.Instance.GetCurrSceneType());
         Assert.False(Scene.Screens[SceneType.InGameScene].gameObject.activeSelf);
-        Tap("StageButton#1");
-        Assert.True(Shown<StarLackPopup>());
-        Assert.Equal(SceneType.StageSelectScene, GameSceneManager.Instance.GetCurrSceneType());
+    }
+
+    // 1.2 s away from the app, on the wall clock as the game measures it.
+    static void PauseAway()
+    {
+        Player.Send("OnApplicationPause", true);
+        Thread.Sleep(1200);
+        Player.Send("OnApplicationPause", false);
     }
 
     [Fact]
-    public void PausedTimeComesOffTheTimer()
+    public void PausedTimeComesOffTheTimerOnlyWhileSolving()
     {
         Play("StageButton#1");
+        PauseAway(); // during the intro: nothing comes off
         WaitSolving();
         Player.Run(1f);
         var slider = Find<Slider>("timerSlider");
         float before = slider.value;
-        Player.Send("OnApplicationPause", true);
-        Thread.Sleep(1200);
-        Player.Send("OnApplicationPause", false);
+        Assert.InRange(before, 0.89f, 0.91f);
+        PauseAway();
         Player.Frame();
         Assert.InRange(before - slider.value, 0.12f, 0.3f);
     }
 
     [Fact]
-    public void TooFewStarsOpenStarLack()
+    public void BelowTheFurthestLevelFailingIsFreeAndTooFewStarsOpenStarLackAtIt()
     {
         Saved(p =>
         {
@@ -113,6 +121,10 @@ public class PlayTests : GameTest
             p.SetLastStageLevel(new StageLevel(0, 1));
         });
         Play("StageButton#1");
+        Answer(false);
+        Assert.Equal(3, Prefs.GetStar());
+        Tap("RetryButton");
+        Assert.False(Shown<StarLackPopup>());
         Answer(true);
         Tap("nextButton");
         Assert.True(Shown<StarLackPopup>());
@@ -141,16 +153,20 @@ public class PlayTests : GameTest
     }
 
     [Fact]
-    public void ReviewIsAskedAtItsThresholdsOnce()
+    public void NewQuizzesAskForReviewAndInterstitialAtTheirThresholdsOnceAndReplaysGainNothing()
     {
         var shown = NativeReviewManager.Instance.Shown;
+        var ads = AdManager.Instance.Requests;
         Play("StageButton#1");
         for (int quiz = 1; quiz <= 8; quiz++)
         {
             if (quiz > 1) Tap("nextButton");
             Answer(true);
             Assert.Equal(quiz < 3 ? 0 : quiz < 8 ? 1 : 2, shown.Count);
+            // Leaving quiz 5, the interval, asks for an interstitial.
+            Assert.Equal(quiz <= GlobalValue.constData.intersitialInterval ? 0 : 1, ads.Count(a => a == "ShowIntersitial"));
         }
+        var progress = (Prefs.GetStar(), Prefs.GetCurrRewardStarCnt(), Prefs.GetLastStageLevel());
         Tap("backButton", 1f);
         Tap("StageButton#1");
         for (int quiz = 1; quiz <= 3; quiz++)
@@ -159,5 +175,6 @@ public class PlayTests : GameTest
             Answer(true);
         }
         Assert.Equal(2, shown.Count);
+        Assert.Equal(progress, (Prefs.GetStar(), Prefs.GetCurrRewardStarCnt(), Prefs.GetLastStageLevel()));
     }
 }

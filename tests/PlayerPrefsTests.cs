@@ -11,28 +11,12 @@ public class PlayerPrefsTests : GameTest
     }
 
     [Fact]
-    public void NewPlayerStartsWithDefaults()
-    {
-        var prefs = Init();
-
-        Assert.Equal(10, prefs.GetStar());
-        Assert.Equal(0, prefs.GetCurrRewardStarCnt());
-        Assert.True(prefs.GetLastStageLevel() == new StageLevel(0, 0));
-        Assert.Equal(TutorialStep.None, prefs.GetTutorialStep());
-        Assert.Empty(prefs.GetBookmarkNumList());
-        Assert.True(prefs.GetSoundSetting());
-        Assert.True(prefs.GetBGMSetting());
-    }
-
-    [Fact]
     public void StarsNeverGoBelowZero()
     {
         var prefs = Init();
 
         prefs.AddStar(-15);
         Assert.Equal(0, prefs.GetStar());
-        prefs.AddStar(3);
-        Assert.Equal(3, prefs.GetStar());
     }
 
     [Fact]

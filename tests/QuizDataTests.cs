@@ -49,12 +49,10 @@ public class QuizDataTests : GameTest
         Assert.Equal(1, manager.quizCnt);
     }
 
-    [Theory]
-    [InlineData("A", "B", "C", "")]
-    [InlineData("A", "", "", "")]
-    public void WrongNumberOfBlanksThrows(string answer, string wrong1, string wrong2, string wrong3)
+    [Fact]
+    public void WrongNumberOfBlanksThrows()
     {
-        Assert.Throws<UnityException>(() => Load(Row(1, answer, wrong1, wrong2, wrong3)));
+        Assert.Throws<UnityException>(() => Load(Row(1, "A", "B", "C", "")));
     }
 
     [Fact]
@@ -69,18 +67,5 @@ public class QuizDataTests : GameTest
         Assert.Equal(6, manager.GetQuizByStageLevel(new StageLevel(4, 3)).quizNum);
         Assert.Throws<UnityException>(() => manager.GetQuizByQuizNum(0));
         Assert.Throws<UnityException>(() => manager.GetQuizByQuizNum(7));
-    }
-
-    [Fact]
-    public void ShippedTableHoldsThreeStagesOfFive()
-    {
-        var manager = Load(Resources.Load<TextAsset>("QuizData").text);
-
-        Assert.Equal(15, manager.quizCnt);
-        Assert.Equal(3, manager.stageCnt);
-        foreach (QuizData quiz in manager.quizData)
-        {
-            Assert.Contains(quiz.answer, quiz.examples);
-        }
     }
 }

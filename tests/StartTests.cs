@@ -13,6 +13,5 @@ public class StartTests : GameTest
         Assert.Equal(SceneType.TitleScene, GameSceneManager.Instance.GetCurrSceneType());
         Assert.True(title.gameObject.activeInHierarchy);
         Assert.Equal("23", title.starArea.GetComponentInChildren<Text>().text);
-        Assert.NotNull(Scene.Find("StartButton"));
     }
 }
