@@ -14,6 +14,13 @@ public class MenuTests : GameTest
     static PopupType? Popup => PopupManager.Instance.popupStack.Count == 0 ? null : PopupManager.Instance.popupStack.Peek();
     static AudioSource Bgm => Scene.Find("SoundManager/bgmSource").GetComponent<AudioSource>();
 
+    // Picks a stage and tells whether its sound effect started.
+    static bool StageTapSounds()
+    {
+        Player.Tap(Scene.Find("StageButton#1"));
+        return Scene.Find("SoundManager/effSource").GetComponent<AudioSource>().isPlaying;
+    }
+
     void Escape(float seconds = 1f)
     {
         Player.PressKey(KeyCode.Escape);
@@ -69,6 +76,9 @@ public class MenuTests : GameTest
         Assert.False(Prefs.GetBGMSetting());
         Assert.False(Prefs.GetSoundSetting());
         Assert.False(Bgm.isPlaying);
+        Tap("CloseButton");
+        Tap("StartButton");
+        Assert.False(StageTapSounds());
 
         Restart();
         StartGame();
@@ -79,6 +89,9 @@ public class MenuTests : GameTest
         Tap("soundToggle");
         Assert.True(Prefs.GetBGMSetting() && Prefs.GetSoundSetting());
         Assert.True(Bgm.isPlaying);
+        Tap("CloseButton");
+        Tap("StartButton");
+        Assert.True(StageTapSounds());
     }
 
     [Fact]

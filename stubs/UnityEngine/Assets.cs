@@ -137,9 +137,10 @@ namespace UnityEngine
         public bool loop;
         float m_Volume = 1f;
         [NonSerialized] bool playing, paused;
+        [NonSerialized] int oneShotFrame = -1;
 
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-        public bool isPlaying => playing;
+        public bool isPlaying => playing || oneShotFrame == Engine.frame;
 
         public void Play() { playing = clip != null; paused = false; }
         public void Pause() { paused = playing; playing = false; }
@@ -149,6 +150,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
             if (clip == null) Debug.LogError("PlayOneShot: no clip given.");
+            else oneShotFrame = Engine.frame; // the clips are empty: a one-shot plays out with its frame
         }
     }
 
