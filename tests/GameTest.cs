@@ -14,6 +14,8 @@ public abstract class GameTest : IDisposable
 {
     readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
+    protected static PlayerPrefsManager Prefs => PlayerPrefsManager.Instance;
+
     protected GameTest()
     {
         Restart();
@@ -31,9 +33,8 @@ public abstract class GameTest : IDisposable
     /// </summary>
     protected void Saved(Action<PlayerPrefsManager> change)
     {
-        var prefs = Singleton<PlayerPrefsManager>.Instance;
-        prefs.InitPlayerPrefs();
-        change(prefs);
+        Prefs.InitPlayerPrefs();
+        change(Prefs);
         Restart();
     }
 

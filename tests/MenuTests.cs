@@ -8,17 +8,16 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static PlayerPrefsManager Prefs => Singleton<PlayerPrefsManager>.Instance;
     static List<string> Ads => AdManager.Instance.Requests;
     static SceneType Screen => GameSceneManager.Instance.GetCurrSceneType();
     static PopupType? Popup => PopupManager.Instance.popupStack.Count == 0 ? null : PopupManager.Instance.popupStack.Peek();
-    static AudioSource Bgm => Scene.Find("SoundManager/bgmSource").GetComponent<AudioSource>();
+    static AudioSource Bgm => Find<AudioSource>("SoundManager/bgmSource");
 
     // Picks a stage and tells whether its sound effect started.
     static bool StageTapSounds()
     {
         Player.Tap(Scene.Find("StageButton#1"));
-        return Scene.Find("SoundManager/effSource").GetComponent<AudioSource>().isPlaying;
+        return Find<AudioSource>("SoundManager/effSource").isPlaying;
     }
 
     void Escape(float seconds = 1f)

@@ -13,7 +13,6 @@ using Random = UnityEngine.Random;
 /// </summary>
 public class PlayTests : GameTest
 {
-    static PlayerPrefsManager Prefs => PlayerPrefsManager.Instance;
     static QuizData Quiz => QuizDataManager.Instance.GetQuizByStageLevel(GlobalValue.currStageLevel);
 
     static bool Shown<T>() where T : Component => Object.FindObjectOfType<T>() is T c && c.gameObject.activeInHierarchy;
