@@ -46,7 +46,7 @@ public class GameTimer : MonoBehaviour {
 		DoCompletes();
 
 		gaugeBG.DOFade(1, showAnimationTime);
-		yield return timerBG.DOFade(1, showAnimationTime);
+		yield return timerBG.DOFade(1, showAnimationTime).WaitForCompletion();
 	}
 
 

@@ -160,9 +160,8 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
     public void SetAdVideoInfo(AdVideoInfo newAdVideoInfo)
     {
         var adVideoInfo = GetAdVideoInfo();
-        // Only the argument is saved; the cached object is not replaced, so GetAdVideoInfo keeps
-        // returning the earlier instance until restart.
-        adVideoInfo = newAdVideoInfo;
+        // The cache is replaced too, so GetAdVideoInfo returns the saved instance.
+        adVideoInfo = adVideoInfoCache = newAdVideoInfo;
 
         ES2.Save(adVideoInfo, adVideoFilePath);
     }

@@ -148,10 +148,11 @@ public class PopupManager : Singleton<PopupManager>
             Debug.Log("Popup Stack count is 0");
             return;
         }
+        // While a popup animates in, its dimming is pushed but the popup is not yet, so a hide
+        // then would take the lower popup with the new popup's dimming.
+        if (isTransition) return;
 
         var popup = popupStack.Pop();
-        // Hiding has no transition guard, so a popup can be popped while another is still
-        // animating in.
         popupDic[popup].HidePopup();
         PopDimming();
     }

@@ -111,7 +111,7 @@ public class ShopPopup : PopupBase
                 cells[i].PreInitShopCell(ShopCellType.Star,
                                         CountryManager.GetFormatedTextValue("star", GlobalValue.constData.starProductCost[Mathf.Clamp(i - 1, 0, cells.Length - 1)]),
                                         InAppPurchaser.Instance.GetPriceByIdx(ProductType.Consumable, i - 1),
-                                        buttonImgColor2, GlobalValue.constData.gameColor.buttonColor3, i-1);
+                                        buttonImgColor2, Color.white, i-1);
             }
 
         }

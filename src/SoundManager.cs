@@ -57,8 +57,8 @@ public class SoundManager : Singleton<SoundManager>
     {
         if (isSoundOn)
         {
-            // A delayed effect is queued and played in FIFO order, which holds because all delayed
-            // calls share one Invoke path.
+            // A delayed effect is queued and played in FIFO order, which holds only while no call
+            // asks for a shorter delay than one still waiting, as SolvingArea's rising delays do.
             if(delay == 0f)
                 effSource.PlayOneShot(effectDic[effSound]);
             else

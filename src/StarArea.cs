@@ -14,6 +14,7 @@ public class StarArea : MonoBehaviour
     [SerializeField] Image plusCircleBg;    
     [SerializeField] Image starIcon;
     [SerializeField] Image starIconShadow;
+    Coroutine loseStarRoutine;
     
     /// <summary>
     /// The CurrStar setter refreshes the label, so tweening CurrStar with DOTween updates the text
@@ -59,9 +60,10 @@ public class StarArea : MonoBehaviour
     {                
         // The count starts dropping 0.5 s later, which is when the punch rotation below ends.
         ChangeStarValue(newValue, 0.5f);
-        // Stops an earlier LoseStar so the shadow's position and fade restart from the beginning.
-        StopAllCoroutines();
-        StartCoroutine(LoseStar());
+        // Stops an earlier LoseStar, leaving a running star shoot alone, so the shadow's position
+        // and fade restart from the beginning.
+        if (loseStarRoutine != null) StopCoroutine(loseStarRoutine);
+        loseStarRoutine = StartCoroutine(LoseStar());
     }
 
     public Vector2 GetStarIconPos() {

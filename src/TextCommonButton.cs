@@ -66,6 +66,7 @@ public class TextCommonButton : ButtonBase
             if (canvasGroup != null) {
                 canvasGroup.alpha = 0f;
             }
+            gameObject.SetActive(false);
 			yield break;
         }        
 		yield return DOTween.To(() => canvasGroup.alpha, x => canvasGroup.alpha = x, 0f, fadeTime).WaitForCompletion();

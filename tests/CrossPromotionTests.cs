@@ -150,11 +150,16 @@ public class CrossPromotionTests : GameTest
     }
 
     [Fact]
-    public void PromotionListSkipsTheGameItselfAndAHeaderOfNoTypeStopsEveryDownload()
+    public void PromotionListSkipsTheGameItselfBlankLinesAndAHeaderOfNoTypeStopsEveryDownload()
     {
         // The list names the game itself second under inter, and with seed 0 a pick of two takes the second.
         UnityEngine.Random.InitState(0);
         Start(Bucket);
+        Assert.True(Scene.Root.GetComponentInChildren<CrossIntersitial>(true).gameObject.activeSelf);
+
+        Restart();
+        UnityEngine.Random.InitState(0);
+        Start(CopyOfBucket(Us + "app_list/TriviaQuiz/promote_list.txt", "-inter\nWordGarden\n"));
         Assert.True(Scene.Root.GetComponentInChildren<CrossIntersitial>(true).gameObject.activeSelf);
 
         Restart();
@@ -171,7 +176,7 @@ public class CrossPromotionTests : GameTest
         var video = Scene.Root.GetComponentInChildren<CrossVideo>(true);
 
         Assert.False(Scene.Root.GetComponentInChildren<CrossIntersitial>(true).gameObject.activeSelf);
-        Assert.False(manager.CurInterModel?.IsDownDone() ?? false);
+        Assert.False(manager.CurInterModel.IsDownDone());
         Player.Tap(Scene.Find("mpGameAdButton"));
         Player.Run(2f);
         Assert.Equal(0f, video.GetComponent<CanvasGroup>().alpha);

@@ -102,6 +102,7 @@ public class MenuTests : GameTest
         Assert.Equal("5 free stars", TextOf("cells0/productText"));
         Assert.Equal("60 stars", TextOf("cells3/productText"));
         Assert.All(Enumerable.Range(1, 5), i => Assert.Equal("N/A", TextOf("cells" + i + "/costText")));
+        Assert.All(Enumerable.Range(0, 6), i => Assert.NotEqual(Find<Image>("cells" + i + "/buttonImg").color, Find<Text>("cells" + i + "/costText").color));
 
         Tap("cells3");
         Assert.Equal(10, Prefs.GetStar());

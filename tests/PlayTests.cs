@@ -80,7 +80,10 @@ public class PlayTests : GameTest
         Assert.Equal(0, Prefs.GetStar());
         Assert.True(Shown<RetryPopup>());
 
-        Tap("RetryButton");
+        // A close while the star-lack popup shows closes nothing.
+        Player.Tap(Scene.Find("RetryButton"));
+        Tap("dimming");
+        Assert.True(Shown<RetryPopup>());
         Assert.True(Shown<StarLackPopup>());
         Tap("StarLackPopup(Clone)/CloseButton");
         Tap("HomeButton", 1f);

@@ -45,6 +45,9 @@ public class PlayerPrefsTests : GameTest
         prefs.SetAddShowReviewCnt(1);
         prefs.AddBookmarkNumList(12);
         prefs.SetSoundSetting(false);
+        var adVideoInfo = new MPGamePackage.AdVideoInfo();
+        prefs.SetAdVideoInfo(adVideoInfo);
+        Assert.Same(adVideoInfo, prefs.GetAdVideoInfo());
 
         Restart();
         prefs = Init();

@@ -26,6 +26,7 @@ namespace NewCrossPromotion
 
         public void BindResources(BannerModel model)
         {
+            if (_rectTrs == null) _oriAnchoredPos = GetComponent<RectTransform>().anchoredPosition;
             _rectTrs = GetComponent<RectTransform>();
             _model = model;
 
@@ -37,8 +38,8 @@ namespace NewCrossPromotion
         {
             gameObject.SetActive(true);
 
-            // _oriAnchoredPos is captured only while _rectTrs is still null, which means only if
-            // BindResources has not run first.
+            // _oriAnchoredPos is captured once, by whichever of BindResources and this method runs
+            // first.
             if(_rectTrs == null)
             {
                 _rectTrs = GetComponent<RectTransform>();

@@ -238,8 +238,9 @@ namespace NewCrossPromotion
                 }
                 else
                 {
-                    // The running app is never promoted to itself.
-                    if(promoName == appName)
+                    // The running app is never promoted to itself, and a blank line (a failed
+                    // download, a trailing newline) names no app.
+                    if(promoName == appName || promoName == string.Empty)
                     {
                         continue;
                     }

@@ -13,7 +13,7 @@ namespace HutongGames.PlayMaker.Actions
         public override void OnEnter()
         {
             base.OnEnter();            
-            StartCoroutine(Singleton<InGameManager>.Instance.PlayFeedbackAnimationRoutine());
+            feedbackRoutine = StartCoroutine(Singleton<InGameManager>.Instance.PlayFeedbackAnimationRoutine());
         }
 
         public override void OnExit()
