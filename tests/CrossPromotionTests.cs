@@ -157,6 +157,7 @@ public class CrossPromotionTests : GameTest
         Start(Bucket);
         Assert.True(Scene.Root.GetComponentInChildren<CrossIntersitial>(true).gameObject.activeSelf);
 
+        // A trailing newline would leave a blank second line under inter for seed 0 to pick.
         Restart();
         UnityEngine.Random.InitState(0);
         Start(CopyOfBucket(Us + "app_list/TriviaQuiz/promote_list.txt", "-inter\nWordGarden\n"));
