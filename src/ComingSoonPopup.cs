@@ -16,9 +16,9 @@ public class ComingSoonPopup : PopupBase
     public override void PreInit()
     {
         base.PreInit();
-        CountryManager.SetTextValue("close", base.transform.FindDeepChild("CloseText").GetComponent<Text>());
-        CountryManager.SetTextValue("reviewButton", base.transform.FindDeepChild("ReviewText").GetComponent<Text>());
-        CountryManager.SetTextValue("comingSoonDesc", base.transform.FindDeepChild("Desc").GetComponent<Text>());
+        CountryManager.SetTextValue("close", transform.FindDeepChild("CloseText").GetComponent<Text>());
+        CountryManager.SetTextValue("reviewButton", transform.FindDeepChild("ReviewText").GetComponent<Text>());
+        CountryManager.SetTextValue("comingSoonDesc", transform.FindDeepChild("Desc").GetComponent<Text>());
 
         for (int i = 0; i < closeButton.Length; i++)
         {

@@ -228,7 +228,7 @@ public class InGameManager : Singleton<InGameManager>
             if(GlobalValue.inGameType == InGameType.InGame) {
                 // A gain shows only on the last level of a stage; otherwise start and end are
                 // equal. For example, 12 stars with rewardStarFromOneQuiz 3 counts from 12 to 15.
-                resultArea.InitResultArea(currStar, currStar + (GameExtentions.IsLast(GlobalValue.currStageLevel) ? GlobalValue.constData.rewardStarFromOneQuiz : 0), curQuizNum);
+                resultArea.InitResultArea(currStar, currStar + (GlobalValue.currStageLevel.IsLast() ? GlobalValue.constData.rewardStarFromOneQuiz : 0), curQuizNum);
             } else if(GlobalValue.inGameType == InGameType.Bookmark) {
                 resultArea.InitResultArea(currStar, currStar, curQuizNum);
             }            
@@ -241,7 +241,7 @@ public class InGameManager : Singleton<InGameManager>
             if(GlobalValue.inGameType == InGameType.InGame) {
                 // Stars are taken only for failing the last level of a normal stage. For example,
                 // 20 stars with gameNeedStar 5 leaves 15.
-                if(GameExtentions.IsLast(GlobalValue.currStageLevel)) {
+                if(GlobalValue.currStageLevel.IsLast()) {
                     Singleton<PlayerPrefsManager>.Instance.AddStar(-GlobalValue.constData.gameNeedStar);
                     starArea.ChangeStarWithLoseAnimation(Singleton<PlayerPrefsManager>.Instance.GetStar());
                 }

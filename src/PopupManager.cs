@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-using ShortcutExtensions46 = DG.Tweening.ShortcutExtensions46;
-
 /// <summary>
 /// Popups are created once and reused; each shown popup sits above its own dim layer, and the two
 /// stacks must stay in step.
@@ -114,7 +112,7 @@ public class PopupManager : Singleton<PopupManager>
         // next.
         dimming.transform.SetAsLastSibling();
         dimming.color = new Color(dimming.color.r, dimming.color.g, dimming.color.b, 0f);
-        ShortcutExtensions46.DOFade(dimming, 0.5f, dimmingFadeTime);
+        dimming.DOFade(0.5f, dimmingFadeTime);
         dimmingImgStack.Push(dimming);
     }
 
@@ -124,7 +122,7 @@ public class PopupManager : Singleton<PopupManager>
         // Sent to the back on hide so lower popups and their dimmings are no longer covered while
         // it fades out.
         dimming.transform.SetAsFirstSibling();
-        ShortcutExtensions46.DOFade(dimming, 0f, dimmingFadeTime).OnComplete(() => { 
+        dimming.DOFade(0f, dimmingFadeTime).OnComplete(() => { 
                 dimmingImgPool.Push(dimming);
             });
     }

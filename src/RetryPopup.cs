@@ -73,7 +73,7 @@ public class RetryPopup : PopupBase
 
         // The star cost is checked only for the last stage level. Other levels retry without a
         // star check.
-        if (GameExtentions.IsLast(GlobalValue.currStageLevel))
+        if (GlobalValue.currStageLevel.IsLast())
         {
             if (starAmount < GlobalValue.constData.gameNeedStar)
             {

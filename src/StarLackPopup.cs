@@ -17,8 +17,8 @@ public class StarLackPopup : PopupBase
         
         // The text objects are found by child name, so the "Desc" and "ShopText" children must
         // exist.
-        CountryManager.SetTextValue("warningDesc", GameExtentions.FindDeepChild(transform, "Desc").GetComponent<Text>());
-        CountryManager.SetTextValue("store", GameExtentions.FindDeepChild(transform, "ShopText").GetComponent<Text>());
+        CountryManager.SetTextValue("warningDesc", transform.FindDeepChild("Desc").GetComponent<Text>());
+        CountryManager.SetTextValue("store", transform.FindDeepChild("ShopText").GetComponent<Text>());
 
         shopButtonBg.color = GlobalValue.constData.gameColor.buttonColor3;
         shopButtonText.color = GlobalValue.constData.gameColor.buttonColor3;
