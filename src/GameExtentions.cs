@@ -11,8 +11,7 @@ public static class GameExtentions
     public static string ToHex(this Color color)
     {
         Color32 c32 = color;
-        string hex = string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", c32.r, c32.g, c32.b, c32.a);
-        return hex;
+        return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", c32.r, c32.g, c32.b, c32.a);
     }
 
     public static  bool IsLast(this StageLevel sl)

@@ -109,7 +109,7 @@ public class GameTimer : MonoBehaviour {
 		// StopTimer stops it first; each loop takes 0.8 s.
 		while(currTime >= 0) {
 			yield return hurryBG.DOFade(0.8f, 0.4f).WaitForCompletion();
-			yield return hurryBG.DOFade(0, 0.4f).WaitForCompletion();;
+			yield return hurryBG.DOFade(0, 0.4f).WaitForCompletion();
 		}
 	}
 

@@ -86,8 +86,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
         if (adVideoInfoCache != null)
             return adVideoInfoCache;
 
-        var advideoInfo = ES2Load<AdVideoInfo>(adVideoFilePath, InitAdVideoInfo());
-        adVideoInfoCache = advideoInfo;
+        adVideoInfoCache = ES2Load<AdVideoInfo>(adVideoFilePath, InitAdVideoInfo());
         return adVideoInfoCache;
     }
 
@@ -98,8 +97,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
             return bookmarkNumListCache;
         }
 
-        var bookmarkNumList = ES2Load<List<int>>(bookmarkNumFilePath, InitbookmarkNumList());
-        bookmarkNumListCache = bookmarkNumList;
+        bookmarkNumListCache = ES2Load<List<int>>(bookmarkNumFilePath, InitbookmarkNumList());
         return bookmarkNumListCache;
     }
 
@@ -159,11 +157,10 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
     public void SetAdVideoInfo(AdVideoInfo newAdVideoInfo)
     {
-        var adVideoInfo = GetAdVideoInfo();
         // The cache is replaced too, so GetAdVideoInfo returns the saved instance.
-        adVideoInfo = adVideoInfoCache = newAdVideoInfo;
+        adVideoInfoCache = newAdVideoInfo;
 
-        ES2.Save(adVideoInfo, adVideoFilePath);
+        ES2.Save(adVideoInfoCache, adVideoFilePath);
     }
 
     public void AddBookmarkNumList(int newQuizNum)
@@ -238,8 +235,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
         if (userInfoCache != null)
             return userInfoCache;
             
-        var userInfo = ES2Load<UserInfo>(userInfoFilePath, InitUserInfo());
-        userInfoCache = userInfo;
+        userInfoCache = ES2Load<UserInfo>(userInfoFilePath, InitUserInfo());
         return userInfoCache;
     }
 
@@ -251,8 +247,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
     private List<int> InitbookmarkNumList()
     {
-        List<int> bookmarkNumList = new List<int>();
-        return bookmarkNumList;
+        return new List<int>();
     }
 
     /// <summary>
@@ -266,8 +261,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
         try
         {
-            T t = ES2.Load<T>(identifier);
-            return t;
+            return ES2.Load<T>(identifier);
         }
         catch
         {
@@ -282,8 +276,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
         try
         {
-            List<T> listT = ES2.LoadList<T>(identifier);
-            return listT;
+            return ES2.LoadList<T>(identifier);
         }
         catch
         {

@@ -159,7 +159,6 @@ public class ResultArea : MonoBehaviour
         {
             StopCoroutine(_videoRoutine);           
         }
-        _videoRoutine = null;
         _videoRoutine = StartCoroutine(bannerVideo.PlayVideo(true));
         // Next is ignored until this point, so the gauge and buttons finish appearing before the
         // screen can advance.

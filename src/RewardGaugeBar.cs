@@ -62,8 +62,8 @@ public class RewardGaugeBar : MonoBehaviour
 
         Tweener textTween = null;
 
-        currVal = Mathf.Clamp((float)currCnt / (float)maxGaugeStarCnt, 0f, 1f);
-        endVal = Mathf.Clamp((float)endCnt / (float)maxGaugeStarCnt, 0f, 1f);
+        currVal = Mathf.Clamp((float)currCnt / maxGaugeStarCnt, 0f, 1f);
+        endVal = Mathf.Clamp((float)endCnt / maxGaugeStarCnt, 0f, 1f);
 
         SetGaugeAndText(Mathf.Clamp(currCnt, 0, maxGaugeStarCnt), maxGaugeStarCnt);
 
@@ -80,8 +80,8 @@ public class RewardGaugeBar : MonoBehaviour
                 gaugeShadow.fillAmount = 0;
                 gauge.fillAmount = 0;
 
-                currVal = Mathf.Clamp((float)currCnt / (float)maxGaugeStarCnt, 0f, 1f);
-                endVal = Mathf.Clamp((float)endCnt / (float)maxGaugeStarCnt, 0f, 1f);
+                currVal = Mathf.Clamp((float)currCnt / maxGaugeStarCnt, 0f, 1f);
+                endVal = Mathf.Clamp((float)endCnt / maxGaugeStarCnt, 0f, 1f);
 
                 CurrCnt = 0;
 
@@ -163,8 +163,8 @@ public class RewardGaugeBar : MonoBehaviour
 
         Tweener textTween = null;
 
-        currVal = Mathf.Clamp((float)currCnt / (float)maxGaugeStarCnt, 0f, 1f);
-        endVal = Mathf.Clamp((float)endCnt / (float)maxGaugeStarCnt, 0f, 1f);
+        currVal = Mathf.Clamp((float)currCnt / maxGaugeStarCnt, 0f, 1f);
+        endVal = Mathf.Clamp((float)endCnt / maxGaugeStarCnt, 0f, 1f);
 
         SetGaugeAndText(Mathf.Clamp(currCnt, 0, maxGaugeStarCnt), maxGaugeStarCnt);
 

@@ -13,12 +13,10 @@ namespace NewCrossPromotion
         /// </summary>
         public bool IsDownDone()
         {
-            bool isCanDown =
+            return
                 !string.IsNullOrEmpty(videoPath) &&
                 !string.IsNullOrEmpty(andLink) &&
                 !string.IsNullOrEmpty(iosLink);
-
-            return isCanDown;
         }
     }
 }

@@ -15,13 +15,11 @@ namespace NewCrossPromotion
         /// </summary>
         public bool IsDownDone()
         {
-            bool isCanDown =
+            return
                 !string.IsNullOrEmpty(videoPath) &&
                 !string.IsNullOrEmpty(andLink) &&
                 !string.IsNullOrEmpty(iosLink) &&
                 btn_play != null;
-
-            return isCanDown;
         }
     }
 }
