@@ -54,9 +54,9 @@ public class QuizDataManager : Singleton<QuizDataManager>
         }
 
         // Stage count rounds up, e.g. 25 quizzes with 10 levels per stage gives 2 + 1 = 3 stages.
-        int blankStage = quizData.Count / levelCntByOneStage;
+        int fullStage = quizData.Count / levelCntByOneStage;
         int addStage = quizData.Count % levelCntByOneStage != 0 ? 1 : 0;
-        stageCnt = blankStage + addStage;
+        stageCnt = fullStage + addStage;
         quizCnt = quizData.Count;
     }
 

@@ -263,10 +263,10 @@ public class ResultArea : MonoBehaviour
 
         var cnt = Singleton<PlayerPrefsManager>.Instance.GetShowReviewCnt();
 
-        var m = GlobalValue.constData.showReviewLevel;
-        for (var i = 0; i < m.Length; i++)
+        var reviewLevels = GlobalValue.constData.showReviewLevel;
+        for (var i = 0; i < reviewLevels.Length; i++)
         {
-            if (m[i] == this.curQuizNum && i == cnt)
+            if (reviewLevels[i] == this.curQuizNum && i == cnt)
             {
                 isOk = true;
             }
@@ -274,7 +274,7 @@ public class ResultArea : MonoBehaviour
 
         if (!isOk) return false;
 
-        if (cnt >= m.Length) return false;
+        if (cnt >= reviewLevels.Length) return false;
 
         return true;
     }

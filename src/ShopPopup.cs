@@ -91,9 +91,9 @@ public class ShopPopup : PopupBase
 
         isShowing = false;
 
-        Color buttonImgColor = GlobalValue.constData.gameColor.buttonColor2;
+        Color adButtonColor = GlobalValue.constData.gameColor.buttonColor2;
 
-        Color buttonImgColor2 = GlobalValue.constData.gameColor.buttonColor3;
+        Color starButtonColor = GlobalValue.constData.gameColor.buttonColor3;
       
         //initial shop cells.
         for(int i=0;i<cells.Length;i++)
@@ -103,7 +103,7 @@ public class ShopPopup : PopupBase
                 cells[i].PreInitShopCell(ShopCellType.Ad, 
                         CountryManager.GetFormatedTextValue("freeStar", GlobalValue.constData.showAdStarCost),
                         CountryManager.GetTextValue("watchAds"),
-                        buttonImgColor, Color.white, i);
+                        adButtonColor, Color.white, i);
             }
             else
             {
@@ -111,7 +111,7 @@ public class ShopPopup : PopupBase
                 cells[i].PreInitShopCell(ShopCellType.Star,
                                         CountryManager.GetFormatedTextValue("star", GlobalValue.constData.starProductCost[Mathf.Clamp(i - 1, 0, cells.Length - 1)]),
                                         InAppPurchaser.Instance.GetPriceByIdx(ProductType.Consumable, i - 1),
-                                        buttonImgColor2, Color.white, i-1);
+                                        starButtonColor, Color.white, i-1);
             }
 
         }
