@@ -5,9 +5,8 @@ public class PlayerPrefsTests : GameTest
 {
     static PlayerPrefsManager Init()
     {
-        var prefs = Singleton<PlayerPrefsManager>.Instance;
-        prefs.InitPlayerPrefs();
-        return prefs;
+        Prefs.InitPlayerPrefs();
+        return Prefs;
     }
 
     [Fact]
